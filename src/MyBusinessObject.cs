@@ -1,10 +1,12 @@
+using System.ComponentModel;
+
 namespace ComboBoxesPerRow_SL
 {
     /// <summary>
-    /// Plain holder without change notification; bound controls do not see later changes to
-    /// Continent or SelectedCountry.
+    /// Notifies on every set, including the two sets made by the constructor, though no handler can be
+    /// attached yet at that point.
     /// </summary>
-    public class MyBusinessObject
+    public class MyBusinessObject : INotifyPropertyChanged
     {
         private string _continent;
         private int _selectedCountry;
@@ -17,7 +19,12 @@ namespace ComboBoxesPerRow_SL
         public string Continent
         {
             get { return _continent; }
-            set { _continent = value; }
+            set
+            {
+
+                _continent = value;
+                OnPropertyChanged("Continent");
+            }
         }
         /// <summary>
         /// Holds a Country.ID, not a list index, and is only meaningful within the list for its
@@ -26,8 +33,30 @@ namespace ComboBoxesPerRow_SL
         public int SelectedCountry
         {
             get { return _selectedCountry; }
-            set { _selectedCountry = value; }
+            set
+            {
+                _selectedCountry = value;
+                OnPropertyChanged("SelectedCountry");
+
+            }
         }
 
+        #region INotifyPropertyChanged Members
+        public event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>
+        /// Null or empty names are dropped instead of raised, so this never signals "all properties
+        /// changed".
+        /// </summary>
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            if (string.IsNullOrEmpty(propertyName))
+                return;
+            if (PropertyChanged != null)
+            {
+                this.PropertyChanged(this,
+                     new PropertyChangedEventArgs(propertyName));
+            }
+        }
+        #endregion
     }
 }
