@@ -22,14 +22,17 @@ namespace ComboBoxesPerRow_SL
         private void Combobox1_Loaded(object sender, RoutedEventArgs e)
         {
 
+            // Detached first: on a re-load, resetting ItemsSource clears the selection, which the
+            // handler from the earlier load must not see.
+            Combobox1.SelectionChanged -= Combobox1_SelectionChanged;
             string continent = ((MyBusinessObject)this.DataContext).Continent;
             this.Combobox1.ItemsSource = GetCountriesForContinent(continent);
             Combobox1.DisplayMemberPath = "Name";
             // Set before the handler is attached, so restoring the stored value does not write
             // back to the row.
             Combobox1.SelectedItem = this.GetSelectedItem();
-            // Loaded can fire again when the cell is re-added to the tree, adding the same handler
-            // once more each time.
+            // Loaded can fire again when the cell is re-added to the tree; the handler stays attached
+            // once.
             Combobox1.SelectionChanged += Combobox1_SelectionChanged;
 
         }
