@@ -124,7 +124,7 @@ namespace ComboBoxesPerRow_SL
         {
             get
             {
-                string retval = @"  
+                return @"  
                                 xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation""   
                                 xmlns:x=""http://schemas.microsoft.com/winfx/2006/xaml""   
                                 xmlns:telerik=""clr-namespace:Telerik.Windows.Controls;assembly=Telerik.Windows.Controls""   
@@ -133,8 +133,6 @@ namespace ComboBoxesPerRow_SL
                                     <TextBlock Text=""{Binding Continent}"" FontWeight=""Bold"" FontSize=""12"" />   
                                 </StackPanel>   
                                 ";
-
-                return retval;
             }
 
         }
